@@ -58,9 +58,10 @@ public class InstallationViewerTests
             if (Box == null) return;
             Texts.Add((string)Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box));
             Box.Controls.OfType<Button>().First(b => b.Text == Answers[Texts.Count - 1].ToString()).PerformClick();
-            Timer.Enabled = Texts.Count < Answers.Length;
         };
+        // The message boxes are modal: they have all come and gone when the click returns.
         Form.cmdLoeschen.PerformClick();
+        Timer.Stop();
         Assert.False(Form.cmdLoeschen.Enabled);
         return Texts;
     }
