@@ -2,7 +2,6 @@ namespace Borland.Vcl.TypInfo
 {
     using System;
     using System.Runtime.InteropServices;
-    using Borland.Vcl;
 
     public class EMethodPropertyAccessError : EMethodPropertyError
     {
@@ -29,7 +28,7 @@ namespace Borland.Vcl.TypInfo
         public class MetaEMethodPropertyAccessError : EMethodPropertyError.ej
         {
 
-            public static EMethodPropertyAccessError.MetaEMethodPropertyAccessError Instance;
+            public static MetaEMethodPropertyAccessError Instance;
 
             public MetaEMethodPropertyAccessError()
             {
