@@ -123,9 +123,9 @@ namespace u_registry
                                     {
                                         if (string.Equals(VarNamen.get_Strings(i), "DisplayName"))
                                         {
-                                            string Path;
-                                            Path = Registry.ReadString(VarNamen.get_Strings(i));
-                                            RegTreeView.Items.AddChild(RegNode, "Programm: " + Path + " ----- " + "Reg-Key: " + s);
+                                            string Programm;
+                                            Programm = Registry.ReadString(VarNamen.get_Strings(i));
+                                            RegTreeView.Items.AddChild(RegNode, "Programm: " + Programm + " ----- " + "Reg-Key: " + s);
                                             Status = true;
                                         }   // IF
                                     }   // FOR
