@@ -48,8 +48,8 @@ namespace u_registry
             TTreeNode Node, Parent;
 
             Node = RegTreeView.Selected;
-            Parent = Node == null ? null : Node.Parent;
-            if (!(Parent is null))
+            Parent = Node?.Parent;
+            if (Parent != null)
             {
                 Schluessel1 = Parent.Text;
                 Schluessel2 = Node.Text;
@@ -67,7 +67,7 @@ namespace u_registry
             const uint MB_YESNO = 0x00000004;
             const int IDYES = 6;
             int Antwort;
-            if (!string.IsNullOrEmpty(Schluessel1) && !string.IsNullOrEmpty(Schluessel2) && !string.IsNullOrEmpty(Schluessel2))
+            if (!string.IsNullOrEmpty(Schluessel1) && !string.IsNullOrEmpty(Schluessel2))
             {
                 string tmpStr = "Schlüssel löschen? \r\n\r\n" + Schluessel2;
                 Antwort = Borland.Vcl.Windows.Unit.MessageBox(Handle, tmpStr, "Registryschlüssel löschen", MB_YESNO);
