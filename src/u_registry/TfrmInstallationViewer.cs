@@ -32,14 +32,12 @@ namespace u_registry
             int i;
             System.IO.StreamWriter Log;
             string LogVerz;
-            string tmpStr;
 
             LogVerz = System.IO.Directory.GetCurrentDirectory();
             Log = new System.IO.StreamWriter(LogVerz + "\\Installation.txt", false, System.Text.Encoding.Default);
             for (i = 0; i <= RegTreeView.Items.Count - 1; i++)
             {
-                tmpStr = RegTreeView.Items[i].Text;
-                Log.WriteLine(tmpStr);
+                Log.WriteLine(RegTreeView.Items[i].Text);
             }   // FOR
             Log.Close();
         }
@@ -69,8 +67,7 @@ namespace u_registry
             int Antwort;
             if (!string.IsNullOrEmpty(Schluessel1) && !string.IsNullOrEmpty(Schluessel2))
             {
-                string tmpStr = "Schlüssel löschen? \r\n\r\n" + Schluessel2;
-                Antwort = Borland.Vcl.Windows.Unit.MessageBox(Handle, tmpStr, "Registryschlüssel löschen", MB_YESNO);
+                Antwort = Borland.Vcl.Windows.Unit.MessageBox(Handle, "Schlüssel löschen? \r\n\r\n" + Schluessel2, "Registryschlüssel löschen", MB_YESNO);
                 if (Antwort == IDYES) { Loesche_Werte(Schluessel1, Schluessel2); }   // IF
             }   // IF
             cmdLoeschen.Enabled = false;
@@ -171,8 +168,7 @@ namespace u_registry
                 p1 = Borland.Delphi.System.Unit.Pos("Reg-Key:", Schluessel2);   // Datentyp: Integer
                 if (p1 != 0)
                 {
-                    string str = "Reg-Key:";   // Datentyp: String
-                    p2 = str.Length + p1 + 1;   // Datentyp: Integer
+                    p2 = "Reg-Key:".Length + p1 + 1;   // Datentyp: Integer
                     tmpStr = Borland.Vcl.SysUtils.Unit.TrimRight(Schluessel2.Substring(System.Math.Min(p2 - 1, Schluessel2.Length)));   // Datentyp: String;
                 }   // IF
                 Registry.RootKey = Schluessel0;
@@ -180,8 +176,7 @@ namespace u_registry
                 {
                     if (Registry.DeleteKey(tmpStr) == erfolgreich)
                     {
-                        string tmpMsg = "UninstallKey:  " + tmpStr + " wurde gelöscht!";
-                        Borland.Vcl.Windows.Unit.MessageBox(Handle, tmpMsg, "Registryschlüssel löschen", MB_OK);
+                        Borland.Vcl.Windows.Unit.MessageBox(Handle, "UninstallKey:  " + tmpStr + " wurde gelöscht!", "Registryschlüssel löschen", MB_OK);
                     }
                     else { Borland.Vcl.Windows.Unit.MessageBox(Handle, "Fehler: UninstallKey konnte nicht gelöscht werden!", "Registryschlüssel löschen", MB_OK); }   // IF
                     Registry.CloseKey();
